@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using Resto.Front.Api.InvoiceNumberingPlugin.Extension;
+using Resto.Front.Api.InvoiceNumberingPlugin.Interfaces;
+
+namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Storages
+{
+    internal sealed class Storage : IStorage
+    {
+        private readonly ILog _log;
+        /// <summary>
+        /// Per instance, so calls are serialized only through the same Storage object.
+        /// </summary>
+        private readonly object _lock;
+
+        public Storage(IPluginContextWrapper pluginContext)
+        {
+            _log = pluginContext.Log;
+            _lock = new object();
+        }
+
+        /// <summary>
+        /// Each call adds a new row, even if the order already has one.
+        /// </summary>
+        public void SaveInvoiceDocument(Guid orderId, int dataId)
+        {
+            lock (_lock)
+            {
+                PluginLog.StartMethod(_log, $"{nameof(orderId)} is", orderId);
+                // A new context per call keeps the file connection short-lived.
+                using (var dbContext = new PluginDbContext())
+                {
+                    var receipt = InvoiceDocument.Create(orderId, dataId);
+                    PluginLog.DebugInfo(_log, nameof(receipt), receipt);
+                    dbContext.Receipts.Add(receipt);
+                    dbContext.SaveChanges();
+                    PluginLog.FinishMethod(_log);
+                }
+            }
+        }
+        
+        public InvoiceDocument GetInvoiceDocumentByOrderId(Guid orderId)
+        {
+            lock (_lock)
+            {
+                PluginLog.StartMethod(_log);
+                using (var dbContext = new PluginDbContext())
+                {
+                    // There is no ordering, so when an order has several rows any one of them may
+                    // be returned. Null means no row.
+                    var invoiceDocument = dbContext.Receipts.FirstOrDefault(x => x.OrderId == orderId);
+                    PluginLog.FinishMethod(_log, $"{nameof(invoiceDocument)} is", invoiceDocument);
+                    return invoiceDocument;
+                }
+            }
+        }
+    }
+
+}
