@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Threading;
 using Resto.Front.Api.Attributes;
-using Resto.Front.Api.Attributes.JetBrains;
-using Resto.Front.Api.Data.Views;
 using Resto.Front.Api.Exceptions;
 using Resto.Front.Api.InvoiceNumberingPlugin.Extension;
 using Resto.Front.Api.InvoiceNumberingPlugin.Interfaces;

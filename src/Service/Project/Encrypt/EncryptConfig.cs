@@ -60,8 +60,9 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
 
                 encryptedNode.InnerText = _encryptor.Encrypt(encryptedNode.InnerText);
                 // Saved after each value, so values already encrypted stay on disk if a later
-                // property throws.
+                // property throws; the settings are read again from the rewritten file.
                 xmlDocument.Save(configPath);
+                Properties.Settings.Default.Reload();
             }
 
             PluginLog.FinishMethod(_log);

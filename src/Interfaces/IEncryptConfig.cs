@@ -1,0 +1,7 @@
+namespace Resto.Front.Api.InvoiceNumberingPlugin.Interfaces
+{
+    internal interface IEncryptConfig
+    {
+        void Encrypt();
+    }
+}

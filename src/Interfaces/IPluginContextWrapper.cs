@@ -1,0 +1,13 @@
+namespace Resto.Front.Api.InvoiceNumberingPlugin.Interfaces
+{
+    internal interface IPluginContextWrapper
+    {
+        ILog Log { get; }
+
+        IOperationService OperationService { get; }
+
+        IPluginIntegrationService PluginIntegrationService { get; }
+
+        INotificationService NotificationService { get; }
+    }
+}
