@@ -37,7 +37,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Tests
             var config = XDocument.Load(Path.Combine(Build, Config));
             foreach (var (name, value) in new[] { ("Password", "secret") }.Concat(settings))
             {
-                config.Descendants("setting").Single(x => (string)x.Attribute("name") == name).Element("value").Value = value;
+                Value(config, name).Value = value;
             }
             config.Save(Path.Combine(Folder.Value, Config));
             return Path.Combine(Folder.Value, Guid.NewGuid().ToString("N"));
@@ -45,8 +45,12 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Tests
 
         public static string Setting(string name)
         {
-            return XDocument.Load(Path.Combine(Folder.Value, Config)).Descendants("setting")
-                .Single(x => (string)x.Attribute("name") == name).Element("value").Value;
+            return Value(XDocument.Load(Path.Combine(Folder.Value, Config)), name).Value;
+        }
+
+        private static XElement Value(XDocument config, string name)
+        {
+            return config.Descendants("setting").Single(x => (string)x.Attribute("name") == name).Element("value");
         }
 
         public static PluginHost Start(string dataFolder)
