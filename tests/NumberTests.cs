@@ -47,6 +47,8 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Tests
             Assert.Equal("Success", (string)service.Document(1)["status"]);
             Assert.Equal("Confirmed=False", host.Execute("confirm 2 false"));
             Assert.Equal("Rejecting", (string)service.Document(2)["status"]);
+            Assert.Equal("Confirmed=False", host.Execute("confirm 2 true"));
+            Assert.Equal("Rejecting", (string)service.Document(2)["status"]);
             var requests = service.Requests.Length;
             Assert.Equal("Confirmed=False", host.Execute("confirm 3 true"));
             Assert.Equal(requests, service.Requests.Length);

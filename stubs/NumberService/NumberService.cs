@@ -171,7 +171,11 @@ namespace NumberService
                 {
                     return Fail(404, $"no document {path.Substring(confirmation.Length)}", out status, out outcome);
                 }
-                document["status"] = JObject.Parse(body)["status"];
+                // A confirmed document keeps its status; the reply carries the status it holds.
+                if (document["status"] == null)
+                {
+                    document["status"] = JObject.Parse(body)["status"];
+                }
                 outcome += $", document {id} status {document["status"]}";
                 return new JObject { ["error"] = false, ["data"] = document };
             }

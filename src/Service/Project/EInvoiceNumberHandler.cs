@@ -74,8 +74,9 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
         }
 
         /// <summary>
-        /// Returns false when no stored document exists or the reply can't be parsed. A processed
-        /// flag of true maps to Success; false maps to Rejecting.
+        /// Returns false when no stored document exists, the reply can't be parsed, or the service
+        /// does not answer Success. A processed flag of true maps to Success; false maps to
+        /// Rejecting.
         /// </summary>
         public async Task<bool> OnConfirmEInvoiceNumberProcessed(Guid orderId, bool isEInvoiceNumberSuccessfullyProcessed)
         {
@@ -97,7 +98,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
             }
             var result = !response.Error && response.Data.Status == DocumentStatusType.Success;
             PluginLog.FinishMethod(_log, $"!response.Error && response.Data.Status == DocumentStatusType.Success =", result);
-            return isEInvoiceNumberSuccessfullyProcessed;
+            return result;
         }
     }
 }

@@ -46,9 +46,8 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Storages
                 PluginLog.StartMethod(_log);
                 using (var dbContext = new PluginDbContext())
                 {
-                    // There is no ordering, so when an order has several rows any one of them may
-                    // be returned. Null means no row.
-                    var invoiceDocument = dbContext.Receipts.FirstOrDefault(x => x.OrderId == orderId);
+                    // When an order has several rows, the newest one is returned. Null means no row.
+                    var invoiceDocument = dbContext.Receipts.Where(x => x.OrderId == orderId).OrderByDescending(x => x.Id).FirstOrDefault();
                     PluginLog.FinishMethod(_log, $"{nameof(invoiceDocument)} is", invoiceDocument);
                     return invoiceDocument;
                 }
