@@ -102,7 +102,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
         private async Task<string> Send<T>(T data, string url, HttpMethod httpMethod)
         {
             // Login payloads and token replies are kept out of the log.
-            var isTokenRequest = (object)data is RequestToken;
+            var isTokenRequest = data is RequestToken;
             PluginLog.StartMethod(_log, "Start data is", isTokenRequest ? null : (object)data, true);
             PluginLog.DebugInfo(_log, $"Api URL to send {url}");
 

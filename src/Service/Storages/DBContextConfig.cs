@@ -1,5 +1,4 @@
 using System.Data.Entity;
-using System.Data.Entity.Core.Common;
 using System.Data.Entity.SqlServerCompact;
 
 namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Storages
@@ -12,7 +11,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Storages
     {
         public DBContextConfig()
         {
-            SetProviderServices("System.Data.SqlServerCe.4.0", (DbProviderServices) SqlCeProviderServices.Instance);
+            SetProviderServices("System.Data.SqlServerCe.4.0", SqlCeProviderServices.Instance);
         }
     }
 }
