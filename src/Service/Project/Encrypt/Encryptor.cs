@@ -20,7 +20,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
         private const int passwordIterations = 2;
         private const string initVector = "!1A3g2D4s9K556g7";
         private const int keySize = 256;
-        private readonly string EncryptTextsPassword;
+        private readonly string plainTextMarker;
 
         public Encryptor(IPluginContextWrapper pluginContext)
         {
@@ -29,7 +29,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
             saltValue = pluginContext.OperationService.GetHostTerminal().Id.ToString();
             // This marker is prefixed to every plaintext. IsEncrypted and Decrypt rely on finding
             // it after decryption.
-            EncryptTextsPassword = $"InvoiceNumberingPlugin{initVector}:";
+            plainTextMarker = $"InvoiceNumberingPlugin{initVector}:";
         }
 
         public string Encrypt(string plainText)
@@ -37,7 +37,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
             PluginLog.StartMethod(_log);
 
             // For example, "secret" is encrypted as the marker followed by "secret".
-            plainText = $"{EncryptTextsPassword}{plainText}";
+            plainText = $"{plainTextMarker}{plainText}";
             var cryptoTransform = GetCryptoTransform(plainText, true, out var plainTextBytes);
             var memoryStream = new MemoryStream();
             var cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
@@ -56,7 +56,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
 
         public string Decrypt(string cipherText)
         {
-            return GetDecrypt(cipherText).Replace(EncryptTextsPassword, string.Empty);
+            return GetDecrypt(cipherText).Replace(plainTextMarker, string.Empty);
         }
 
         public bool IsEncrypted(string cipherText)
@@ -65,7 +65,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
             // counts as not encrypted.
             try
             {
-                return GetDecrypt(cipherText).Contains(EncryptTextsPassword);
+                return GetDecrypt(cipherText).Contains(plainTextMarker);
             }
             catch
             {
@@ -76,12 +76,12 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
         private string GetDecrypt(string cipherText)
         {
             PluginLog.StartMethod(_log);
-            var cryptoTransform = GetCryptoTransform(cipherText, false, out var plainTextBytes);
-            var memoryStream = new MemoryStream(plainTextBytes);
+            var cryptoTransform = GetCryptoTransform(cipherText, false, out var cipherTextBytes);
+            var memoryStream = new MemoryStream(cipherTextBytes);
             var cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Read);
             // CBC plaintext is never longer than its ciphertext, so a buffer of the ciphertext's
             // length is large enough.
-            var decryptedBytes = new byte[plainTextBytes.Length];
+            var decryptedBytes = new byte[cipherTextBytes.Length];
             // The returned count leaves out the padding, so only that many bytes are decoded.
             var decryptedLengthInBytes = cryptoStream.Read(decryptedBytes, 0, decryptedBytes.Length);
             memoryStream.Close();
@@ -92,7 +92,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
             return plainText;
         }
 
-        private ICryptoTransform GetCryptoTransform(string plainText, bool isEncrypt, out byte[] plainTextBytes)
+        private ICryptoTransform GetCryptoTransform(string text, bool isEncrypt, out byte[] textBytes)
         {
             PluginLog.StartMethod(_log, nameof(isEncrypt), isEncrypt);
 
@@ -101,7 +101,7 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project.Encrypt
 
             // When encrypting, the argument is UTF-8 plaintext. When decrypting, it is base64
             // ciphertext.
-            plainTextBytes = isEncrypt ? Encoding.UTF8.GetBytes(plainText) : Convert.FromBase64String(plainText);
+            textBytes = isEncrypt ? Encoding.UTF8.GetBytes(text) : Convert.FromBase64String(text);
 
             var password = new PasswordDeriveBytes(passPhrase, saltValueBytes, hashAlgorithm, passwordIterations);
             // 256 / 8 = 32 bytes of key. The 16-character ASCII IV matches Rijndael's default
