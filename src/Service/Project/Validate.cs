@@ -26,7 +26,6 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
             // Messages from all settings are joined into one string; an empty string means the
             // configuration passed.
             error = CheckSetting();
-            bool result = true;
             // A relative or malformed address fails here even though CheckSetting accepted it as
             // non-empty.
             if (string.IsNullOrEmpty(_settingsProvider.Server) || !VerifyUrl(_settingsProvider.Server, out _))
@@ -37,23 +36,12 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
 
             PluginLog.FinishMethod(_log, "result is ", _settingsProvider, true);
             // The result is false only when at least one message was collected.
-            if (!string.IsNullOrEmpty(error))
-            {
-                result = false;
-            }
-            return result;
+            return string.IsNullOrEmpty(error);
         }
 
         public bool VerifyUrl(string serverUrl, out Uri uri)
         {
-            if (Uri.TryCreate(serverUrl, UriKind.Absolute, out var uriResult))
-            {
-                uri = uriResult;
-                return true;
-            }
-
-            uri = null;
-            return false;
+            return Uri.TryCreate(serverUrl, UriKind.Absolute, out uri);
         }
 
         private string CheckSetting()
