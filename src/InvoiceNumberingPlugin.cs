@@ -68,13 +68,13 @@ namespace Resto.Front.Api.InvoiceNumberingPlugin
 
                 // Runs only after the settings have passed validation.
                 _encryptPassword.Encrypt();
-                PluginContext.Operations.AddNotificationMessage(Language.PluginStartedSuccessfully + " InvoiceNumberingPlugin", "InvoiceNumberingPlugin");
+                PluginContext.Operations.AddNotificationMessage(Language.PluginStartedSuccessfully + " " + GlobalConst.NamePlugin, GlobalConst.NamePlugin);
 
                 PluginLog.FinishMethod(PluginContext.Log, $"Plugin {nameof(InvoiceNumberingPlugin)} started successfully");
             }
             catch (Exception exception)
             {
-                PluginContext.Operations.AddErrorMessage(Language.PluginFailedToStart + " InvoiceNumberingPlugin", "InvoiceNumberingPlugin");
+                PluginContext.Operations.AddErrorMessage(Language.PluginFailedToStart + " " + GlobalConst.NamePlugin, GlobalConst.NamePlugin);
                 PluginLog.DebugError(PluginContext.Log, "Plugin not started", exception);
                 PluginContext.Shutdown();
             }

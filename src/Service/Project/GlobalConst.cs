@@ -1,8 +1,7 @@
 namespace Resto.Front.Api.InvoiceNumberingPlugin.Service.Project
 {
     /// <summary>
-    /// The plugin name. The constructor's notification strings repeat it literally, so change them
-    /// together.
+    /// The plugin name, shown in the constructor's notifications.
     /// </summary>
     internal class GlobalConst
     {
